@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Component holding the language a flag stands for.
+/// </summary>
+public class flagid : MonoBehaviour {
+
+    public SystemLanguage language;
+
+}

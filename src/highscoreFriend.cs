@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class highscoreFriend : MonoBehaviour {
+	/// <summary>
+	/// Empty component. The constructor does nothing.
+	/// </summary>
+	public highscoreFriend () {
+	}
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Enables the next hint bar and resets its label to the default text.
+/// </summary>
+public class hintButtonHandler : MonoBehaviour {
+
+    //this is defualt string
+    public static string buttonTextDefault = "Näytä vinkki, -666 pistettä";
+
+    public void hintButtonClicked(int aId) {
+        print("HEIHEI");
+        singleHandler.setButtonVisibility(gameObject.GetComponent<Button>(),true);
+        string temp = string.Empty;
+        // Only ids 2 and 3 map to a bar; any other id leaves temp empty.
+        if(aId == 2){
+            temp = "hintBar3";
+        } else if (aId == 3){
+            temp = "hintBar4";
+        }
+        doButtonMagic(temp);
+    }
+
+    private void doButtonMagic(string aTrg){
+        // An empty target name means there is no bar to unlock.
+        if(aTrg.Length == 0) return;
+
+        Button temp = GameObject.Find(aTrg).GetComponentInChildren<Button>();
+        temp.interactable = true;
+        temp.GetComponentInChildren<Text>().text = buttonTextDefault;
+
+    }
+
+
+}

@@ -27,8 +27,10 @@ public class highScoreUtils : MonoBehaviour {
     public static highScoreUtils instance;
 
     private List<aliasHighScorePlayer> m_highScorePlayers;
-    private const string m_srvUrlSet = "https://highscores.example/restauth/api/v0.1/highscore/set?appID=YOUR_APP_ID";
-    private const string m_srvUrlGet = "https://highscores.example/restauth/api/v0.1/highscore/get?appID=YOUR_APP_ID";
+    // The scheme and host come from the HIGHSCORE_SERVER setting when it is given.
+    private static readonly string m_srvHost = Environment.GetEnvironmentVariable("HIGHSCORE_SERVER") ?? "https://highscores.example";
+    private static readonly string m_srvUrlSet = m_srvHost + "/restauth/api/v0.1/highscore/set?appID=YOUR_APP_ID";
+    private static readonly string m_srvUrlGet = m_srvHost + "/restauth/api/v0.1/highscore/get?appID=YOUR_APP_ID";
 
     // Use this for initialization
     void Awake () {

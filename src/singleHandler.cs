@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using System;
 using System.Timers;
 using RalneNex;
-using UnityEngine.SocialPlatforms;
 using Stores;
 
 /// <summary>

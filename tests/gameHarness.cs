@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game as example/ does: the scenes on the engine stand-in, a fresh persistent-data
+/// folder per test, the leaderboard stand-in on a free loopback port for the whole run.
+/// </summary>
+public sealed class gameHarness : IDisposable {
+    public static readonly highscoreServer server;
+    public readonly string dataPath = Path.Combine(Path.GetTempPath(), "wordgame-test-" + Guid.NewGuid().ToString("N"));
+    public readonly StringWriter log = new StringWriter();
+
+    static gameHarness() {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        server = new highscoreServer(port);
+        server.start();
+        Environment.SetEnvironmentVariable("HIGHSCORE_SERVER", "http://127.0.0.1:" + port);
+        gameScenes.register();
+    }
+
+    public gameHarness() {
+        Debug.output = log;
+        boot();
+    }
+
+    public void boot() {
+        EngineHost.start(gameScenes.KMENU, dataPath);
+        EngineHost.frame();
+    }
+
+    public void restart() {
+        EngineHost.quit();
+        boot();
+    }
+
+    public void openSingle() {
+        Assert.True(EngineHost.click("button_menu_play"));
+        EngineHost.runFor(0.5f);
+    }
+
+    public static T find<T>(string aName) {
+        return GameObject.Find(aName).GetComponent<T>();
+    }
+
+    public static string text(string aName) {
+        return GameObject.Find(aName).GetComponentInChildren<Text>().text;
+    }
+
+    public static string answer() {
+        object q = typeof(singleHandler).GetField("m_currentQuestion", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Camera.main.GetComponent<singleHandler>());
+        return ((question)q).answer;
+    }
+
+    /// <summary>
+    /// Clicks, for each letter, the first letter button that shows it and can still be clicked.
+    /// </summary>
+    public static void type(string aWord) {
+        foreach (char c in aWord) {
+            GameObject hit = Array.Find(GameObject.FindGameObjectsWithTag("charButton"),
+                b => b.GetComponent<Button>().interactable && b.GetComponentInChildren<Text>().text == c.ToString());
+            Assert.NotNull(hit);
+            Assert.True(EngineHost.click(hit.name));
+        }
+    }
+
+    public void Dispose() {
+        EngineHost.quit();
+        Debug.output = Console.Error;
+        Directory.Delete(dataPath, true);
+    }
+}

@@ -22,6 +22,8 @@ public static class Program {
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {
             try {
                 Console.WriteLine(run(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries)));
+                // One more frame, so a scene loaded by the command has run its Start.
+                EngineHost.frame();
             } catch (Exception e) {
                 Console.WriteLine("? " + e.Message);
             }
@@ -45,7 +47,6 @@ public static class Program {
                     return "no object " + aWords[1];
                 }
                 target.SendMessage(aWords[2], aWords.Length > 3 ? string.Join(" ", aWords, 3, aWords.Length - 3) : null);
-                EngineHost.frame();
                 return "sent " + aWords[2];
             case "wait":
                 EngineHost.runFor(number(aWords[1]));

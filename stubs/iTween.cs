@@ -11,6 +11,7 @@ public static class iTween {
         public GameObject target;
         public string kind;
         public Func<float, object> at;
+        public object end;
         public Action<object> apply;
         public Func<float, float> ease;
         public float time;
@@ -32,7 +33,7 @@ public static class iTween {
         bool local = aArgs.ContainsKey("islocal") && (bool)aArgs["islocal"];
         Vector3 from = local ? t.localPosition : t.position;
         Vector3 to = (Vector3)aArgs["position"];
-        add(aTarget, "move", aArgs, k => Vector3.Lerp(from, to, k), v => {
+        add(aTarget, "move", aArgs, to, k => Vector3.Lerp(from, to, k), v => {
             if (local) {
                 t.localPosition = (Vector3)v;
             } else {
@@ -45,30 +46,30 @@ public static class iTween {
         Transform t = aTarget.transform;
         Vector3 from = t.localScale;
         Vector3 to = (Vector3)aArgs["scale"];
-        add(aTarget, "scale", aArgs, k => Vector3.Lerp(from, to, k), v => t.localScale = (Vector3)v);
+        add(aTarget, "scale", aArgs, to, k => Vector3.Lerp(from, to, k), v => t.localScale = (Vector3)v);
     }
 
     public static void ValueTo(GameObject aTarget, Hashtable aArgs) {
         float from = Convert.ToSingle(aArgs["from"]);
         float to = Convert.ToSingle(aArgs["to"]);
         string message = (string)aArgs["onupdate"];
-        add(aTarget, "value", aArgs, k => from + (to - from) * k, v => aTarget.SendMessage(message, v));
+        add(aTarget, "value", aArgs, to, k => from + (to - from) * k, v => aTarget.SendMessage(message, v));
     }
 
     public static void AudioTo(GameObject aTarget, Hashtable aArgs) {
         AudioSource source = (AudioSource)aArgs["audiosource"];
         float from = source.volume;
         float to = Convert.ToSingle(aArgs["volume"]);
-        add(aTarget, "audio", aArgs, k => from + (to - from) * k, v => source.volume = (float)v);
+        add(aTarget, "audio", aArgs, to, k => from + (to - from) * k, v => source.volume = (float)v);
     }
 
     /// <summary>
     /// A new tween replaces a running one of the same kind on the same object.
     /// </summary>
-    private static void add(GameObject aTarget, string aKind, Hashtable aArgs, Func<float, object> aAt, Action<object> aApply) {
+    private static void add(GameObject aTarget, string aKind, Hashtable aArgs, object aEnd, Func<float, object> aAt, Action<object> aApply) {
         s_tweens.RemoveAll(t => t.target == aTarget && t.kind == aKind);
         s_tweens.Add(new tween {
-            target = aTarget, kind = aKind, at = aAt, apply = aApply,
+            target = aTarget, kind = aKind, at = aAt, end = aEnd, apply = aApply,
             ease = easing(aArgs.ContainsKey("easetype") ? (string)aArgs["easetype"] : "linear"),
             time = aArgs.ContainsKey("time") ? Convert.ToSingle(aArgs["time"]) : 1f
         });
@@ -94,7 +95,7 @@ public static class iTween {
             t.elapsed += aDeltaTime;
             bool done = t.elapsed >= t.time - 1e-6f;
             try {
-                t.apply(t.at(done ? 1f : t.ease(t.elapsed / t.time)));
+                t.apply(done ? t.end : t.at(t.ease(t.elapsed / t.time)));
             } catch (Exception e) {
                 Debug.LogException(e);
             }

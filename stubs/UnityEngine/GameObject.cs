@@ -98,7 +98,7 @@ namespace UnityEngine {
 
         public void SendMessage(string aMethodName, object aValue = null) {
             foreach (Component c in m_components.ToArray()) {
-                if (c is MonoBehaviour || c is Behaviour) {
+                if (c is Behaviour) {
                     EngineHost.send(c, aMethodName, aValue, aValue != null);
                 }
             }

@@ -470,8 +470,6 @@ namespace UnityEngine {
                     return s_time >= aCoroutine.m_resumeTime - 1e-6;
                 case WWW www:
                     return www.isDone;
-                case Coroutine other:
-                    return other.m_done;
                 default:
                     return s_frame > aCoroutine.m_frame;
             }

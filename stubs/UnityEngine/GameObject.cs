@@ -23,7 +23,6 @@ namespace UnityEngine {
 
         public Transform transform { get { return m_transform; } }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return m_activeSelf; } }
 
         public bool activeInHierarchy {
             get { return !m_destroyed && m_activeSelf && (m_transform.m_parent == null || m_transform.m_parent.m_gameObject.activeInHierarchy); }
@@ -146,8 +145,6 @@ namespace UnityEngine {
             get { return m_parent; }
             set { SetParent(value); }
         }
-
-        public int childCount { get { return m_children.Count; } }
 
         /// <summary>
         /// Keeps the world position, as the engine does by default.

@@ -88,10 +88,6 @@ namespace UnityEngine {
         public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
-
-        public void SendMessage(string aMethodName, object aValue = null) {
-            m_gameObject.SendMessage(aMethodName, aValue);
-        }
     }
 
     public class Behaviour : Component {

@@ -158,8 +158,6 @@ namespace UnityEngine.UI {
     public class RectOffset {
         public int left;
         public int right;
-        public int top;
-        public int bottom;
     }
 
     public class HorizontalLayoutGroup : MonoBehaviour {

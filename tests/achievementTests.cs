@@ -100,12 +100,19 @@ public class achievementTests {
         }
     }
 
+    /// <summary>
+    /// Counters at the level 2, 50 words and first video thresholds.
+    /// </summary>
+    private static void reachLevelWordsAndVideoRules() {
+        PlayerPrefs.SetInt(singlePlayerScore.KPLAYERSCOREKEY, 38);
+        PlayerPrefs.SetInt(ralneNexConst.KACHIEVEMENTSTOTALSOLVEDCOUNT, 50);
+        PlayerPrefs.SetInt(ralneNexConst.KACHIEVEMENTSVIDEOCOUNT, 1);
+    }
+
     [Fact]
     public void statusAndLastThreeSurviveRestart() {
         using (gameHarness game = new gameHarness()) {
-            PlayerPrefs.SetInt(singlePlayerScore.KPLAYERSCOREKEY, 38);
-            PlayerPrefs.SetInt(ralneNexConst.KACHIEVEMENTSTOTALSOLVEDCOUNT, 50);
-            PlayerPrefs.SetInt(ralneNexConst.KACHIEVEMENTSVIDEOCOUNT, 1);
+            reachLevelWordsAndVideoRules();
             Assert.Equal(4, gained("ELEPHANT").Count);
             game.restart();
 
@@ -121,9 +128,7 @@ public class achievementTests {
     [Fact]
     public void achievementScreenShowsStarsAndZoomsOne() {
         using (gameHarness game = new gameHarness()) {
-            PlayerPrefs.SetInt(singlePlayerScore.KPLAYERSCOREKEY, 38);
-            PlayerPrefs.SetInt(ralneNexConst.KACHIEVEMENTSTOTALSOLVEDCOUNT, 50);
-            PlayerPrefs.SetInt(ralneNexConst.KACHIEVEMENTSVIDEOCOUNT, 1);
+            reachLevelWordsAndVideoRules();
             Assert.Equal(3, gained("CAT").Count);
             Assert.True(EngineHost.click("button_menu_highscore"));
             EngineHost.runFor(0.1f);

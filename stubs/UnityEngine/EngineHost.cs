@@ -125,7 +125,7 @@ namespace UnityEngine {
         public static bool click(string aName, Vector2? aPoint = null) {
             bool clicked = false;
             foreach (GameObject go in hierarchy(false)) {
-                if (go.name != aName || clicked) {
+                if (go.name != aName) {
                     continue;
                 }
                 Toggle toggle = go.GetComponent<Toggle>();
@@ -133,9 +133,12 @@ namespace UnityEngine {
                 if (toggle != null && toggle.isActiveAndEnabled && toggle.interactable) {
                     toggle.isOn = !toggle.isOn;
                     clicked = true;
-                } else if (button != null && button.isActiveAndEnabled && button.interactable && hits(go, aPoint ?? (Vector2)go.transform.position)) {
+                    break;
+                }
+                if (button != null && button.isActiveAndEnabled && button.interactable && hits(go, aPoint ?? (Vector2)go.transform.position)) {
                     button.onClick.Invoke();
                     clicked = true;
+                    break;
                 }
             }
             frame();

@@ -217,7 +217,7 @@ public static class gameScenes {
 
     /// <summary>
     /// Children in the order the scripts index them: hintText, hintNR, the mask holding the timer,
-    /// tiima, the hint button (bars 2 and 3), buttonOpen.
+    /// tiima, the hint button, buttonOpen.
     /// </summary>
     private static void hintBar(int aBar) {
         GameObject bar = make("hintBar" + aBar, null, 0f, 150f - 60f * aBar, "hintBars");
@@ -234,12 +234,10 @@ public static class gameScenes {
         singleHintTimer timer = timerObject.AddComponent<singleHintTimer>();
         timer.fill = fill;
         make("tiima", bar).AddComponent<Image>();
-        if (aBar < 4) {
-            Button hint = button("hintButton", bar, 100f, 0f, null, null);
-            hint.onClick.AddPersistentListener(hint.gameObject.AddComponent<hintButtonHandler>(), "hintButtonClicked", aBar);
-            hint.interactable = aBar == 2;
-            label("hintButtonText", hint.gameObject, hintButtonHandler.buttonTextDefault);
-        }
+        Button hint = button("hintButton", bar, 100f, 0f, null, null);
+        hint.onClick.AddPersistentListener(hint.gameObject.AddComponent<hintButtonHandler>(), "hintButtonClicked", aBar);
+        hint.interactable = aBar == 2;
+        label("hintButtonText", hint.gameObject, hintButtonHandler.buttonTextDefault);
         Button open = button("buttonOpen", bar, 150f, 0f, timer, "skipHint");
         label("buttonOpenText", open.gameObject);
     }

@@ -108,6 +108,8 @@ public class localizationManager : MonoBehaviour {
 			// An unknown name is still saved, as the placeholder, so later lookups fall back to
 			// the device language or English.
 			PlayerPrefs.SetString(ALIASSELECTEDLANGUAGE, selectedLanguage);
+			// The saved question is an id of the old language's table, so the next round starts anew.
+			PlayerPrefs.DeleteKey(singleHandler.KLASTQUESTION);
 			try {
 				populateLocStrings();
 				questionManager.instance.Initialize();

@@ -458,20 +458,20 @@ public class singleHandler : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Pauses the running hint timer while the shop is open. A bar named hintBar plus the current
-	/// index must exist.
+	/// Pauses the running hint timer while the shop is open. With every hint open there is no bar
+	/// of the current index, and no timer to pause.
 	/// </summary>
 	public void openEnergyShop() {
         
         moneyCanvas.gameObject.SetActive(true);
         GameObject mTimer = GameObject.Find("hintBar" + currentHintRunning);
-        mTimer.GetComponentInChildren<singleHintTimer>().running = false;
+        if (mTimer != null) mTimer.GetComponentInChildren<singleHintTimer>().running = false;
     }
 
     public void closeEnergyShop() {
         moneyCanvas.gameObject.SetActive(false);
         GameObject mTimer = GameObject.Find("hintBar" + currentHintRunning);
-        mTimer.GetComponentInChildren<singleHintTimer>().running = true;
+        if (mTimer != null) mTimer.GetComponentInChildren<singleHintTimer>().running = true;
     }
 
     private void storeCurrentQuestion() {
@@ -489,13 +489,13 @@ public class singleHandler : MonoBehaviour {
         question ret;
 
         // Any saved string longer than one character counts as a saved question. Otherwise a fresh
-        // question is loaded and the saved hint index is set to 1.
+        // question is loaded and the saved hint index is set to 2.
         if (savedQuestion.Length > 1) {
             string[] question = savedQuestion.Split(';');
             ret = questionManager.instance.getQuestion(int.Parse(question[0]));
             ret.rngLetters = question[1].ToCharArray();
         } else {
-            PlayerPrefs.SetInt(KCURRENTHINTRUNNING, 1);
+            PlayerPrefs.SetInt(KCURRENTHINTRUNNING, 2);
             ret = questionManager.instance.getQuestion();
         }
         return ret;

@@ -121,7 +121,34 @@ public class achievementTests {
             for (int id = 1; id <= 24; id++) {
                 Assert.Equal(reached.Contains(id), achievementmanager.instance.isAchievementReached(id));
             }
-            Assert.Empty(gained("ELEPHANT"));
+            // Only the rank is new: the quit sent the score, so the player now stands on the board.
+            Assert.Equal(new[] { "Reach the top 100" }, gained("ELEPHANT"));
+        }
+    }
+
+    /// <summary>
+    /// Rank 0 (not on the board fetched at boot) raises nothing; once the menu has fetched the
+    /// player at rank 1, the next word raises "Reach the top 100", and only once.
+    /// </summary>
+    [Fact]
+    public void topHundredNeedsARealRankAndComesOnce() {
+        using (gameHarness game = new gameHarness()) {
+            List<string> raised = new List<string>();
+            achievementmanager.achievementGainEvent onGain = (aSender, aArgs) => raised.Add(aArgs.achievementText);
+            achievementmanager.achievementGain += onGain;
+            try {
+                roundTests.solveTutorial(game);
+                Assert.Empty(raised);
+                Assert.True(EngineHost.click("back"));
+                EngineHost.frame();
+                game.openSingle();
+                gameHarness.type(gameHarness.answer());
+                EngineHost.runFor(1.2f);
+                gameHarness.type(gameHarness.answer());
+                Assert.Single(raised, "Reach the top 100");
+            } finally {
+                achievementmanager.achievementGain -= onGain;
+            }
         }
     }
 

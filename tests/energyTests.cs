@@ -26,6 +26,23 @@ public class energyTests {
     }
 
     [Fact]
+    public void shopWorksWithEveryHintOpen() {
+        using (gameHarness game = new gameHarness()) {
+            roundTests.solveTutorial(game);
+            for (int i = 0; i < 3; i++) {
+                Assert.True(EngineHost.click("buttonOpen"));
+            }
+            Assert.Equal(5, roundTests.handler().currentHintRunning);
+            Assert.True(EngineHost.click("shopButton"));
+            Assert.True(EngineHost.click("watchVideoButton"));
+            Assert.Equal(9, energysystem.energy);
+            Assert.True(EngineHost.click("closeShopButton"));
+            Assert.Null(GameObject.Find("moneyCanvas"));
+            Assert.DoesNotContain("Exception", game.log.ToString());
+        }
+    }
+
+    [Fact]
     public void watchedVideoGivesEnergyThatSurvivesRestart() {
         using (gameHarness game = new gameHarness()) {
             game.openSingle();

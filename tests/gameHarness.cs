@@ -11,25 +11,25 @@ using Xunit;
 
 /// <summary>
 /// Runs the game as example/ does: the scenes on the engine stand-in, a fresh persistent-data
-/// folder per test, the leaderboard stand-in on a free loopback port for the whole run.
+/// folder and an empty leaderboard stand-in (on one free loopback port for the whole run) per test.
 /// </summary>
 public sealed class gameHarness : IDisposable {
-    public static readonly highscoreServer server;
+    private static readonly int m_port;
+    private readonly highscoreServer m_server = new highscoreServer(m_port);
     public readonly string dataPath = Path.Combine(Path.GetTempPath(), "wordgame-test-" + Guid.NewGuid().ToString("N"));
     public readonly StringWriter log = new StringWriter();
 
     static gameHarness() {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        m_port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        server = new highscoreServer(port);
-        server.start();
-        Environment.SetEnvironmentVariable("HIGHSCORE_SERVER", "http://127.0.0.1:" + port);
+        Environment.SetEnvironmentVariable("HIGHSCORE_SERVER", "http://127.0.0.1:" + m_port);
         gameScenes.register();
     }
 
     public gameHarness() {
+        m_server.start();
         Debug.output = log;
         boot();
     }
@@ -76,6 +76,7 @@ public sealed class gameHarness : IDisposable {
 
     public void Dispose() {
         EngineHost.quit();
+        m_server.stop();
         Debug.output = Console.Error;
         Directory.Delete(dataPath, true);
     }

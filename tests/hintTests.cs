@@ -42,7 +42,7 @@ public class hintTests {
     }
 
     [Fact]
-    public void hintButtonHidesItselfAndReadiesNext() {
+    public void hintButtonsHideThemselvesAndReadyTheNextBar() {
         using (gameHarness game = new gameHarness()) {
             game.openSingle();
             Assert.False(hintButton(3).interactable);
@@ -51,6 +51,11 @@ public class hintTests {
             Assert.Equal(0f, hintButton(2).GetComponent<CanvasRenderer>().alpha);
             Assert.True(hintButton(3).interactable);
             Assert.Equal(hintButtonHandler.buttonTextDefault, hintButton(3).GetComponentInChildren<Text>().text);
+            Assert.False(hintButton(4).interactable);
+            Assert.True(EngineHost.click("hintButton"));
+            Assert.False(hintButton(3).enabled);
+            Assert.True(hintButton(4).interactable);
+            Assert.Equal("", GameObject.Find("hintBar4").transform.Find("buttonOpen").GetComponentInChildren<Text>().text);
         }
     }
 

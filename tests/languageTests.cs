@@ -21,6 +21,33 @@ public class languageTests {
         }
     }
 
+    /// <summary>
+    /// After a round in one language, a flag switch starts the next round on a question of the new
+    /// table, at hint 2, that can be solved.
+    /// </summary>
+    [Fact]
+    public void roundAfterLanguageSwitchIsInNewLanguage() {
+        using (gameHarness game = new gameHarness()) {
+            roundTests.solveTutorial(game);
+            foreach (string flag in new[] { "Toggle_cn", "Toggle_en" }) {
+                Assert.True(EngineHost.click("back"));
+                Assert.True(EngineHost.click(flag));
+                game.openSingle();
+                string word = gameHarness.answer();
+                Assert.Equal(flag == "Toggle_cn", KCHINESEANSWERS.Contains(word));
+                string letters = PlayerPrefs.GetString(singleHandler.KLASTQUESTION).Split(';')[1];
+                Assert.Equal(18, letters.Length);
+                Assert.Equal(flag == "Toggle_cn", letters.All(c => c >= 128));
+                Assert.Equal(2, roundTests.handler().currentHintRunning);
+                Assert.True(roundTests.timer(2).running);
+                int score = PlayerPrefs.GetInt(singlePlayerScore.KPLAYERSCOREKEY);
+                gameHarness.type(word);
+                Assert.Equal(score + 4, PlayerPrefs.GetInt(singlePlayerScore.KPLAYERSCOREKEY));
+            }
+            Assert.DoesNotContain("Exception", game.log.ToString());
+        }
+    }
+
     [Fact]
     public void languageFallsBackFromSavedToDeviceToEnglish() {
         CultureInfo device = CultureInfo.CurrentUICulture;

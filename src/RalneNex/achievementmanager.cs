@@ -171,7 +171,7 @@ namespace RalneNex
             {
                 notifyId = ralneNexConst.KACHEVEMENT11;
             }
-            else if (curRank <= 100 && !m_StatusHolder.achievementCompleted(ralneNexConst.KACHEVEMENT12))
+            else if (curRank <= 100 && curRank > 0 && !m_StatusHolder.achievementCompleted(ralneNexConst.KACHEVEMENT12))
             {
                 notifyId = ralneNexConst.KACHEVEMENT12;
             }
@@ -300,6 +300,8 @@ namespace RalneNex
 
             //check word length
             checkLetterCountAchievements(aSolvedWord.Length);
+
+            checkRankAchievements();
 
             checkForVideoAndEnergyAchievents();
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using ExtensionMethods;
@@ -13,11 +14,18 @@ public class achievementTests {
     /// The texts of the achievements raised by the game's check after solving aWord.
     /// </summary>
     private static List<string> gained(string aWord) {
+        return gained(() => achievementmanager.instance.checkForAchievents(aWord));
+    }
+
+    /// <summary>
+    /// The texts of the achievements raised while aPlay runs.
+    /// </summary>
+    private static List<string> gained(Action aPlay) {
         List<string> texts = new List<string>();
         achievementmanager.achievementGainEvent onGain = (aSender, aArgs) => texts.Add(aArgs.achievementText);
         achievementmanager.achievementGain += onGain;
         try {
-            achievementmanager.instance.checkForAchievents(aWord);
+            aPlay();
         } finally {
             achievementmanager.achievementGain -= onGain;
         }
@@ -31,13 +39,7 @@ public class achievementTests {
             PlayerPrefs.SetString(singleHandler.KLASTQUESTION, "7;ELEPHANTBCDFGIJKMO");
             PlayerPrefs.SetInt(ralneNexConst.KACHIEVEMENTSTOTALSOLVEDCOUNT, 49);
             game.openSingle();
-            List<string> raised = new List<string>();
-            achievementmanager.achievementGainEvent onGain = (aSender, aArgs) => raised.Add(aArgs.achievementText);
-            achievementmanager.achievementGain += onGain;
-            gameHarness.type("ELEPHANT");
-            achievementmanager.achievementGain -= onGain;
-
-            Assert.Equal(new[] { "Solve 50 words", "Solve an 8-letter word" }, raised);
+            Assert.Equal(new[] { "Solve 50 words", "Solve an 8-letter word" }, gained(() => gameHarness.type("ELEPHANT")));
             GameObject popup = GameObject.Find("achievementPopup");
             assertPopupShows(popup, "Solve 50 words");
             assertPopupShows(popup, "Solve an 8-letter word");
@@ -133,22 +135,16 @@ public class achievementTests {
     [Fact]
     public void topHundredNeedsARealRankAndComesOnce() {
         using (gameHarness game = new gameHarness()) {
-            List<string> raised = new List<string>();
-            achievementmanager.achievementGainEvent onGain = (aSender, aArgs) => raised.Add(aArgs.achievementText);
-            achievementmanager.achievementGain += onGain;
-            try {
-                roundTests.solveTutorial(game);
-                Assert.Empty(raised);
+            Assert.Empty(gained(() => roundTests.solveTutorial(game)));
+            List<string> raised = gained(() => {
                 Assert.True(EngineHost.click("back"));
                 EngineHost.frame();
                 game.openSingle();
                 gameHarness.type(gameHarness.answer());
                 EngineHost.runFor(1.2f);
                 gameHarness.type(gameHarness.answer());
-                Assert.Single(raised, "Reach the top 100");
-            } finally {
-                achievementmanager.achievementGain -= onGain;
-            }
+            });
+            Assert.Single(raised, "Reach the top 100");
         }
     }
 

@@ -10,7 +10,11 @@ public class UnityAdsInitializer : MonoBehaviour {
     {
         string gameId = null;
 
+#if UNITY_IOS
+        gameId = iosGameId;
+#else
         gameId = androidGameId;
+#endif
 
         if (Advertisement.isSupported)
 		{

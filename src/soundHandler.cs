@@ -15,7 +15,8 @@ public class soundHandler : MonoBehaviour {
             DontDestroyOnLoad(this);
         }
         else if (this != instance) {
-            Destroy(gameObject);
+            DestroyImmediate(gameObject);
+            return;
         }
         // Clip ids are the order of child AudioSources. An id outside that range throws.
         m_audios = GetComponentsInChildren<AudioSource>();

@@ -28,6 +28,8 @@ public class menuTests {
             questionManager questions = questionManager.instance;
             soundHandler sound = soundHandler.instance;
             Assert.True(EngineHost.click("back"));
+            // The menu's copy is gone in its first frame, so a lookup by name finds the kept one.
+            Assert.Same(sound, gameHarness.find<soundHandler>("soundManager"));
             EngineHost.frame();
             Assert.Equal(gameScenes.KMENU, EngineHost.sceneName);
             Assert.Same(loc, localizationManager.instance);

@@ -31,7 +31,7 @@ public class RaycastMask : MonoBehaviour, ICanvasRaycastFilter {
         // `sp` is our raycasted point, cursor, sent directly from unity
         // This will give us a 2d point with respect to the rectangle the image is in, local-space
         Vector2 localPos;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, sp, eventCamera, out localPos);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(r, sp, eventCamera, out localPos);
 
         // Now we need to offset localPos to be relative to the bottom left
         // corner of the image rect, whereas before it was relative to the centre.

@@ -119,9 +119,7 @@ public class highScoreUtils : MonoBehaviour {
             print("Invalid score to send");
             return;
         }
-        string deviceId;
-        deviceId = SystemInfo.deviceUniqueIdentifier;
-        string qString = "{\"playerId\":\""+deviceId+"\",";
+        string qString = "{\"playerId\":\""+SystemInfo.deviceUniqueIdentifier+"\",";
 
         qString += "\"score\":\"" + aScore + "\",";
         qString += "\"timeStamp\":\"" + aliasUtils.dateTimeToUnixTimestamp(System.DateTime.Now) + "\"}";

@@ -21,8 +21,7 @@ public class highscorerankmanager : MonoBehaviour {
 
             } else {
                 temp2 = localizationManager.instance.getString("HS_RANK") +": 1";
-                string temp4 = highScoreUtils.instance.getScoreByRank(0);
-                temp3 = Mathf.FloorToInt(float.Parse(temp4)/19f).ToString();
+                temp3 = Mathf.FloorToInt(float.Parse(highScoreUtils.instance.getScoreByRank(0))/19f).ToString();
 
             }
             tempHS.setValues(temp2,temp3);

@@ -21,7 +21,7 @@ public class playerhighscore : MonoBehaviour {
         player_xp_current = PlayerPrefs.GetInt(singlePlayerScore.KPLAYERSCOREKEY,0);
 
         // Integer division already floors: 40 / 19 gives level 2.
-        player_level = (int)Mathf.Floor(player_xp_init/19);
+        player_level = player_xp_init/19;
     }
 
     void Start() {
@@ -29,7 +29,7 @@ public class playerhighscore : MonoBehaviour {
         player_xp_init = PlayerPrefs.GetInt(singlePlayerScore.KINITIALSCORE,0);
         player_xp_current = PlayerPrefs.GetInt(singlePlayerScore.KPLAYERSCOREKEY,0);
 
-        player_level = (int)Mathf.Floor(player_xp_init/19);
+        player_level = player_xp_init/19;
 
         playerTextExp.text = player_xp_current.ToString();
         playerTextLevel.text = player_level.ToString();

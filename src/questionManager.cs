@@ -106,10 +106,9 @@ public class questionManager : MonoBehaviour {
 
     public question getQuestion() {
 
-        question p = new question();
         // Range with ints excludes the top, so rnd is a valid index; an empty pool throws.
         int rnd = rng(0,m_Questions.Count);
-        p = m_Questions[rnd];
+        question p = m_Questions[rnd];
         m_usedIds.Add(p.id);
         m_Questions.RemoveAt(rnd);
         //Current pool is out of questions, do something to fill it up
@@ -198,9 +197,8 @@ public class questionManager : MonoBehaviour {
             tempDb += m_allQuestions[i].getCombinedStrings();
         }
         tempDb = Regex.Replace(tempDb, @"\s+", string.Empty);
-        m_nonWesternLatinChars = null;
         // Distinct characters across all text, without whitespace, become the filler alphabet.
-        m_nonWesternLatinChars = new string (tempDb.Distinct().ToArray()).ToArray();
+        m_nonWesternLatinChars = tempDb.Distinct().ToArray();
         print (new string(m_nonWesternLatinChars));
     }
 

@@ -90,7 +90,7 @@ public class singleHandler : MonoBehaviour {
         achPopupOnlyOnce = false;
         print("checking for more... ");
         if (achList.Count > 0) {
-            runAchievementPopup(achList[0].ToString());
+            runAchievementPopup(achList[0]);
         } else {
             m_achPopup.GetComponent<Animation>().Stop();
             iTween.MoveTo(m_achPopup, iTween.Hash("position", new Vector3(0f, -500f, 0f), "time", 1f, "easetype", "easeInOutCubic", "islocal", true));

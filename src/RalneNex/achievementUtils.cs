@@ -62,10 +62,10 @@ namespace RalneNex
 				for(int i=0;i<engLang.Count;i++)
 				{
 					ralneNexItem item = new ralneNexItem();
-					item.achievementText = (string)engLang[i]["txt"]; 
-					item.achievementURL = (string)engLang[i]["url"];
+					item.achievementText = engLang[i]["txt"]; 
+					item.achievementURL = engLang[i]["url"];
 					item.achievementImageURL = string.Empty;
-					item.achievementID = int.Parse((string)engLang[i]["id"]);
+					item.achievementID = int.Parse(engLang[i]["id"]);
 
 					items.Add(item);
 				}
@@ -78,15 +78,15 @@ namespace RalneNex
 					for(int i=0;i<langs[k].Count;i++)
 					{
 						ralneNexItem item = new ralneNexItem();
-						item.achievementText = (string)langs[k][i]["txt"]; 
-						item.achievementURL = (string)langs[k][i]["url"];
+						item.achievementText = langs[k][i]["txt"]; 
+						item.achievementURL = langs[k][i]["url"];
 						item.achievementImageURL = string.Empty;
-						item.achievementID = int.Parse((string)langs[k][i]["id"]);
+						item.achievementID = int.Parse(langs[k][i]["id"]);
 
 						items2.Add(item);
 					}
 
-					aLanguageHandler.addLanguage((string)langs[k][0]["lang"],items2);
+					aLanguageHandler.addLanguage(langs[k][0]["lang"],items2);
 				}
 				
 				

@@ -90,8 +90,7 @@ namespace RalneNex
 
         void checkLevelAchievements()
         {
-            int kCurrLevelRequires = PlayerPrefs.GetInt(singlePlayerScore.KPLAYERSCOREKEY, 0) / 19;
-            int kCurrLevel = (int)Mathf.Floor(kCurrLevelRequires);
+            int kCurrLevel = PlayerPrefs.GetInt(singlePlayerScore.KPLAYERSCOREKEY, 0) / 19;
 
             int notifyId = -1;
 

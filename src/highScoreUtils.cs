@@ -73,12 +73,13 @@ public class highScoreUtils : MonoBehaviour {
 
 
     /// <summary>
-    /// When pd is true the reply is parsed into the leaderboard; otherwise only errors are logged.
+    /// When aProcessData is true the reply is parsed into the leaderboard; otherwise only errors are
+    /// logged.
     /// </summary>
-    private IEnumerator waitForWWWRequest(WWW www,bool pd = false){
+    private IEnumerator waitForWWWRequest(WWW www,bool aProcessData = false){
         yield return www;
         if(www.error == null){
-            if(pd){
+            if(aProcessData){
                 processData(www.text);
             }
         } else {

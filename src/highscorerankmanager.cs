@@ -7,24 +7,24 @@ public class highscorerankmanager : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        var tempG = GameObject.FindGameObjectsWithTag("highscorerankobject");
-        foreach(GameObject kk in tempG){
-            highscorerankplayer tempHS = kk.GetComponent<highscorerankplayer>();
-            string temp2 = "1";
-            string temp3 = string.Empty;
+        var rankObjects = GameObject.FindGameObjectsWithTag("highscorerankobject");
+        foreach(GameObject rankObject in rankObjects){
+            highscorerankplayer rankPlayer = rankObject.GetComponent<highscorerankplayer>();
+            string rankText = "1";
+            string levelText = string.Empty;
 
-            if(kk.name.Equals("myRank")){
-                temp2 = localizationManager.instance.getString("HS_RANK") +": ";
-                temp2 += highScoreUtils.instance.getMyGlobalRank(SystemInfo.deviceUniqueIdentifier).ToString();
+            if(rankObject.name.Equals("myRank")){
+                rankText = localizationManager.instance.getString("HS_RANK") +": ";
+                rankText += highScoreUtils.instance.getMyGlobalRank(SystemInfo.deviceUniqueIdentifier).ToString();
                 // Level is score divided by 19, rounded down: 57 points gives level 3.
-                temp3 = Mathf.FloorToInt(PlayerPrefs.GetInt(singlePlayerScore.KPLAYERSCOREKEY,0)/19f).ToString();
+                levelText = Mathf.FloorToInt(PlayerPrefs.GetInt(singlePlayerScore.KPLAYERSCOREKEY,0)/19f).ToString();
 
             } else {
-                temp2 = localizationManager.instance.getString("HS_RANK") +": 1";
-                temp3 = Mathf.FloorToInt(float.Parse(highScoreUtils.instance.getScoreByRank(0))/19f).ToString();
+                rankText = localizationManager.instance.getString("HS_RANK") +": 1";
+                levelText = Mathf.FloorToInt(float.Parse(highScoreUtils.instance.getScoreByRank(0))/19f).ToString();
 
             }
-            tempHS.setValues(temp2,temp3);
+            rankPlayer.setValues(rankText,levelText);
         }
 	}
 }

@@ -12,23 +12,23 @@ public class hintButtonHandler : MonoBehaviour {
     public void hintButtonClicked(int aId) {
         print("HEIHEI");
         singleHandler.setButtonVisibility(gameObject.GetComponent<Button>(),true);
-        string temp = string.Empty;
-        // Only ids 2 and 3 map to a bar; any other id leaves temp empty.
+        string nextBar = string.Empty;
+        // Only ids 2 and 3 map to a bar; any other id leaves nextBar empty.
         if(aId == 2){
-            temp = "hintBar3";
+            nextBar = "hintBar3";
         } else if (aId == 3){
-            temp = "hintBar4";
+            nextBar = "hintBar4";
         }
-        doButtonMagic(temp);
+        readyHintButton(nextBar);
     }
 
-    private void doButtonMagic(string aTrg){
+    private void readyHintButton(string aTrg){
         // An empty target name means there is no bar to unlock.
         if(aTrg.Length == 0) return;
 
-        Button temp = GameObject.Find(aTrg).GetComponentInChildren<Button>();
-        temp.interactable = true;
-        temp.GetComponentInChildren<Text>().text = buttonTextDefault;
+        Button hintButton = GameObject.Find(aTrg).GetComponentInChildren<Button>();
+        hintButton.interactable = true;
+        hintButton.GetComponentInChildren<Text>().text = buttonTextDefault;
 
     }
 

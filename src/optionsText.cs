@@ -7,13 +7,13 @@ using System.Collections.Generic;
 /// </summary>
 public class optionsText : MonoBehaviour {
 
-	public void setText(string aS){
+	public void setText(string aText){
         List<Text> temps = new List<Text>();
         temps.AddRange(GetComponents<Text>());
         // GetComponentsInChildren also includes this object, so its own Text is set twice.
         temps.AddRange(GetComponentsInChildren<Text>());
         foreach(Text t in temps){
-            t.text = aS;
+            t.text = aText;
         }
     }
 }

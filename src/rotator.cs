@@ -10,11 +10,11 @@ public class rotator : MonoBehaviour {
     public float rotationSpeed = 80.0f;
 
 
-    GameObject cube;
+    GameObject centerObject;
 
     void Start() {
-        cube = GameObject.FindWithTag("centerRotation");
-        center = cube.transform;
+        centerObject = GameObject.FindWithTag("centerRotation");
+        center = centerObject.transform;
         // Snaps the object onto a circle of the set radius around the object tagged
         // centerRotation. That tag must exist.
         transform.position = (transform.position - center.position).normalized * radius + center.position;

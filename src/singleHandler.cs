@@ -294,9 +294,9 @@ public class singleHandler : MonoBehaviour {
         foreach (GameObject go in GameObject.FindGameObjectsWithTag("slot")) {
             if (!go.GetComponentInChildren<Button>().enabled) {
                 go.GetComponentInChildren<Button>().enabled = true;
-                foreach (RawImage textelement in go.GetComponentsInChildren<RawImage>()) {
-                    if (textelement.name.Equals("slotchar")) {
-                        textelement.enabled = true;
+                foreach (RawImage ri in go.GetComponentsInChildren<RawImage>()) {
+                    if (ri.name.Equals("slotchar")) {
+                        ri.enabled = true;
                     }
 
                 }
@@ -464,14 +464,14 @@ public class singleHandler : MonoBehaviour {
 	public void openEnergyShop() {
         
         moneyCanvas.gameObject.SetActive(true);
-        GameObject mTimer = GameObject.Find("hintBar" + currentHintRunning);
-        if (mTimer != null) mTimer.GetComponentInChildren<singleHintTimer>().running = false;
+        GameObject hintBar = GameObject.Find("hintBar" + currentHintRunning);
+        if (hintBar != null) hintBar.GetComponentInChildren<singleHintTimer>().running = false;
     }
 
     public void closeEnergyShop() {
         moneyCanvas.gameObject.SetActive(false);
-        GameObject mTimer = GameObject.Find("hintBar" + currentHintRunning);
-        if (mTimer != null) mTimer.GetComponentInChildren<singleHintTimer>().running = true;
+        GameObject hintBar = GameObject.Find("hintBar" + currentHintRunning);
+        if (hintBar != null) hintBar.GetComponentInChildren<singleHintTimer>().running = true;
     }
 
     private void storeCurrentQuestion() {

@@ -111,14 +111,14 @@ public class singleHintTimer : MonoBehaviour {
 
     void showText() {
         gameObject.transform.parent.GetComponent<Mask>().showMaskGraphic = false;
-        Transform timer = gameObject.transform.parent.parent;
+        Transform hintBar = gameObject.transform.parent.parent;
         // Child 0 of the grandparent must be the hint Text.
-        timer.GetChild(0).GetComponent<Text>().enabled = true;
+        hintBar.GetChild(0).GetComponent<Text>().enabled = true;
     }
 
     void hideText() {
-        Transform timer = gameObject.transform.parent.parent;
-        timer.GetChild(0).GetComponent<Text>().enabled = false;
+        Transform hintBar = gameObject.transform.parent.parent;
+        hintBar.GetChild(0).GetComponent<Text>().enabled = false;
     }
 
     void showMask() {

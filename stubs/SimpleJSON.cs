@@ -53,10 +53,6 @@ namespace SimpleJSON {
         public static implicit operator string(JSONNode aNode) {
             return aNode?.Value;
         }
-
-        public override string ToString() {
-            return m_element.GetRawText();
-        }
     }
 
     public static class JSON {

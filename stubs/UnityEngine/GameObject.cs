@@ -141,10 +141,7 @@ namespace UnityEngine {
             set { localPosition = m_parent == null ? value : value - m_parent.position; }
         }
 
-        public Transform parent {
-            get { return m_parent; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return m_parent; } }
 
         /// <summary>
         /// Keeps the world position, as the engine does by default.

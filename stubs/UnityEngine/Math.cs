@@ -154,7 +154,6 @@ namespace UnityEngine {
 
     public static class Mathf {
         public static int Clamp(int aValue, int aMin, int aMax) { return Math.Min(Math.Max(aValue, aMin), aMax); }
-        public static float Clamp(float aValue, float aMin, float aMax) { return Math.Min(Math.Max(aValue, aMin), aMax); }
         public static float Floor(float aValue) { return (float)Math.Floor(aValue); }
         public static int FloorToInt(float aValue) { return (int)Math.Floor(aValue); }
     }
